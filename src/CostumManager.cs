@@ -42,7 +42,6 @@ public class CostumManager : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		SecurePlayerPrefs.SetInt ("PlayerCoin", 0);
 
 		costumSettingObject = GetComponent<CostumSetting> ();
 		for (int i = 0; i < messageTexts.Length; i++) {

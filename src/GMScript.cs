@@ -434,7 +434,6 @@ public class GMScript : MonoBehaviour {
 
     private void SetPlayerPrefs()
     {
-        SecurePlayerPrefs.SetInt("PlayerCoin", 0);
         SecurePlayerPrefs.SetInt("UseFullKhastegiItem", 0);
         SecurePlayerPrefs.SetInt("UseBaraksItem", 0);
         SecurePlayerPrefs.SetInt("UseSpeedItem", 0);
@@ -618,7 +617,6 @@ public class GMScript : MonoBehaviour {
 
     public void ResumeWithCoin()
     {
-        SecurePlayerPrefs.SetInt("PlayerCoin", 0);
         if (SecurePlayerPrefs.GetInt("PlayerCoin") + coinFeak >= (coinToResume - coinToResumeFeak))
         {
             clickSounds[0].Play();

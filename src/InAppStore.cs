@@ -4,7 +4,7 @@
  * checkIfUserHasProduct record selectedProductIndex and show the loading dialog. The store's
  * callbacks send purchases through purchasedSuccessful or userHasThisProduct to
  * onPurchaseValidated, which reads that index to choose the reward. Coin packs add to the secured
- * PlayerCoin value and refresh the menu's coin text, while the last product sets RemoveADS.
+ * PlayerCoin value and refresh the menu's coin text, while the last product sets RemoveAds.
  */
 using System;
 using System.Linq;
@@ -125,7 +125,7 @@ public class InAppStore : MonoBehaviour
             {
             // Indexes 0 to 3 add 1500, 3000, 5000 and 10000 coins. For example, index 2 with a
             // stored balance of 200 saves 5200, and the text then shows 5200 plus coinFeak. Index
-            // 4 only sets RemoveADS, and any other index changes nothing.
+            // 4 only sets RemoveAds, and any other index changes nothing.
             switch (selectedProductIndex)
             {
 
@@ -153,7 +153,7 @@ public class InAppStore : MonoBehaviour
                         mmm.coinText.text = (mmm.playerCoin + mmm.coinFeak).ToString();
                         break;
                     case 4:
-                        SecPlayerPrefs.SecurePlayerPrefs.SetInt("RemoveADS", 10);
+                        SecPlayerPrefs.SecurePlayerPrefs.SetInt("RemoveAds", 10);
                         break;
                 }
             }

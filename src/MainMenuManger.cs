@@ -48,7 +48,6 @@ public class MainMenuManger : MonoBehaviour
 
 	void Start(){
 
-		SecurePlayerPrefs.SetInt("PlayerCoin",0);
 		PlayerPrefs.DeleteKey("BGTime");
 
 
@@ -298,7 +297,6 @@ public class MainMenuManger : MonoBehaviour
 	}
 	public void UpgratePBItem()
 	{
-		SecurePlayerPrefs.SetInt("PlayerCoin",0);
 		if(playerCoin + coinFeak > PIcost / feakNumberUpgrate && PBItemUpgrate<6)
 		{
 			playerCoin-=PIcost / feakNumberUpgrate;
@@ -344,7 +342,6 @@ public class MainMenuManger : MonoBehaviour
 
 
 	void SetPlayerPrefs () {
-		SecurePlayerPrefs.SetInt("PlayerCoin",0);
 		if (SecurePlayerPrefs.HasKey ("PlayerCoin")) {
 			playerCoin = SecurePlayerPrefs.GetInt ("PlayerCoin");
 			coinText.text = (SecurePlayerPrefs.GetInt ("PlayerCoin") + coinFeak).ToString ();

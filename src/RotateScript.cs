@@ -14,7 +14,7 @@ public class RotateScript : MonoBehaviour
     #endregion
 
     #region make it Rotate
-    void Star()
+    void Start()
     {
         cachedTransform = transform;
     }

@@ -72,7 +72,6 @@ public class UIGeneralScript : MonoBehaviour {
 	string adID;
 
 	void Start () {
-		SecurePlayerPrefs.SetInt ("PlayerCoin", 0);
 		coinToResumeText.text = (coinToResume - coinToResumeFeak).ToString();
 		fadePanelIntro.SetActive (true);
 		SecurePlayerPrefs.SetInt ("PlayerWasDialogingBeforePause", 0);
@@ -228,7 +227,6 @@ public class UIGeneralScript : MonoBehaviour {
 	}
 
 	public void ResumeWithCoin() {
-		SecurePlayerPrefs.SetInt ("PlayerCoin", 0);
 		// The check and the deduction both use the shown price. With coinToResume 200 and
 		// coinToResumeFeak 0, paying 200 makes the next price 400, then 800.
 		if(SecurePlayerPrefs.GetInt ("PlayerCoin") + coinFeak >= coinToResume - coinToResumeFeak) {

@@ -1,0 +1,6 @@
+static class BreadScene
+{
+    public static void Build()
+    {
+    }
+}

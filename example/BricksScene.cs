@@ -1,0 +1,6 @@
+static class BricksScene
+{
+    public static void Build()
+    {
+    }
+}

@@ -1,0 +1,6 @@
+static class FurnitureScene
+{
+    public static void Build()
+    {
+    }
+}

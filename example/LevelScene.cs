@@ -1,0 +1,6 @@
+static class LevelScene
+{
+    public static void Build(int level)
+    {
+    }
+}

@@ -1,0 +1,6 @@
+static class MainMenuScene
+{
+    public static void Build()
+    {
+    }
+}

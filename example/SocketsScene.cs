@@ -1,0 +1,6 @@
+static class SocketsScene
+{
+    public static void Build()
+    {
+    }
+}

@@ -525,6 +525,16 @@ public class PatronScript : MonoBehaviour
     #endregion
 
     #region ConfusionClack
+    void OnTriggerEnter2D(Collider2D other)
+    {
+        if (other.gameObject.tag == "BallonPartabObject" && !isConsfuison)
+        {
+            gameManager.hitBallonsObjectSE.Play();
+            other.gameObject.SetActive(false);
+            GetConfusion();
+        }
+    }
+
     public void GetConfusion()
     {
         gameManager.scoreShowerWhenConfusion.GoUp();

@@ -66,9 +66,10 @@ namespace UnityEngine
         public float volume = 1;
         public float pitch = 1;
         bool playing;
-        float position, startedAt;
+        float position;
+        double startedAt;
 
-        float Elapsed { get { return Math.Max(0, Time.realtime - startedAt); } }
+        float Elapsed { get { return (float)Math.Max(0, Time.realtime - startedAt); } }
 
         public float time
         {

@@ -179,7 +179,7 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
-        internal float resumeAt;
+        internal double resumeAt;
         internal WWW waitingFor;
         internal int lastFrame;
         internal bool done;

@@ -23,6 +23,8 @@ namespace UnityEngine
         static bool building;
         static int? pendingLoad;
         static int frame;
+        // Frames of 0.02 s never add up exactly: a timer due at the end of a frame fires in it.
+        const double Epsilon = 1e-4;
 
         /// <summary>Seconds of one frame the host steps; 2D physics runs in steps of the same size.</summary>
         public static float FrameTime = 0.02f;
@@ -32,7 +34,7 @@ namespace UnityEngine
         {
             public MonoBehaviour target;
             public string method;
-            public float due;
+            public double due;
         }
 
         public static void RegisterScene(int index, string name, Action build)
@@ -355,7 +357,7 @@ namespace UnityEngine
             {
                 Invocation next = null;
                 foreach (Invocation i in invokes)
-                    if (i.due <= Time.now && (next == null || i.due < next.due)) next = i;
+                    if (i.due <= Time.now + Epsilon && (next == null || i.due < next.due)) next = i;
                 if (next == null) return;
                 invokes.Remove(next);
                 if (!next.target.destroyed) Call(next.target, next.method);
@@ -396,7 +398,7 @@ namespace UnityEngine
             {
                 if (co.done || co.lastFrame == frame || !coroutines.Contains(co)) continue;
                 if (co.waitingFor != null) co.waitingFor.Wait();
-                else if (Time.now < co.resumeAt) continue;
+                else if (Time.now + Epsilon < co.resumeAt) continue;
                 Advance(co);
             }
         }

@@ -13,7 +13,7 @@ namespace UnityEngine
 {
     public static class Time
     {
-        internal static float now, realtime;
+        internal static double now, realtime;
         public static float deltaTime { get; internal set; }
         public static float timeScale = 1;
         public static float timeSinceLevelLoad { get; internal set; }

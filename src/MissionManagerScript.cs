@@ -43,8 +43,7 @@ public class MissionManagerScript : MonoBehaviour {
 
 		if (PlayerPrefs.GetInt ("Mission1") == 1) {
 			missionOneChildText.enabled = true;
-			PlayerPrefs.SetInt ("Mission1ScoreCount", PlayerPrefs.GetInt ("Mission1ScoreCount") - (gameManager.scoreInGame + 9173));
-				missionOneChildText.text = "Skor  " + PlayerPrefs.GetInt ("Mission1ScoreCount") + "  yap";
+				missionOneChildText.text = "Skor  " + (PlayerPrefs.GetInt ("Mission1ScoreCount", 200) - (gameManager.scoreInGame + 9173)) + "  yap";
 
 				if (gameManager.scoreInGame + 9173 > 200) {
 

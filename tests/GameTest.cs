@@ -6,6 +6,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
@@ -16,6 +18,8 @@ public abstract class GameTest : IDisposable
     readonly string prefsFile = Path.GetTempFileName();
     readonly StringWriter output = new StringWriter();
     readonly TextWriter console = Console.Out;
+    readonly string leaderboardUrl = Host.LeaderboardUrl;
+    Leaderboard.LeaderboardServer leaderboard;
 
     protected GameTest()
     {
@@ -31,7 +35,21 @@ public abstract class GameTest : IDisposable
     {
         Console.SetOut(console);
         Engine.Reset();
+        if (leaderboard != null) leaderboard.Stop();
+        Host.LeaderboardUrl = leaderboardUrl;
         File.Delete(prefsFile);
+    }
+
+    /// <summary>Starts the replacement leaderboard on a free loopback port and points the scenes at it.</summary>
+    protected void StartLeaderboard()
+    {
+        TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+        free.Start();
+        int port = ((IPEndPoint)free.LocalEndpoint).Port;
+        free.Stop();
+        leaderboard = new Leaderboard.LeaderboardServer(port, Host.PrivateCode, Host.PublicCode);
+        leaderboard.Start();
+        Host.LeaderboardUrl = "http://localhost:" + port + "/";
     }
 
     /// <summary>Runs host commands, as a player's session would.</summary>

@@ -3,8 +3,6 @@
  * scenes, then the rules they rest on (best score, coin continue, item timers, fatigue, levels 3-4).
  */
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using SecPlayerPrefs;
 using UnityEngine;
 using UnityEngine.UI;
@@ -182,30 +180,15 @@ public class LevelTests : GameTest
     [Fact]
     public void PostScoreSendsTheNamedScoreToTheLeaderboard()
     {
-        TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-        free.Start();
-        int port = ((IPEndPoint)free.LocalEndpoint).Port;
-        free.Stop();
-        var server = new Leaderboard.LeaderboardServer(port, Host.PrivateCode, Host.PublicCode);
-        server.Start();
-        string url = Host.LeaderboardUrl;
-        Host.LeaderboardUrl = "http://localhost:" + port + "/";
-        try
-        {
-            SecurePlayerPrefs.SetString("PlayerName", "Ali Worker");
-            SecurePlayerPrefs.SetInt("NameSetted", 1);
-            Load();
-            Play(3);
-            Die();
-            Do("press GMScript.PostHSButton", "run 0.2");
-            HighScoreScript.Highscore entry = Find<HighScoreScript>().highScoresList.Single();
-            Assert.Equal(("Ali Worker", Score), (entry.userName, entry.score));
-        }
-        finally
-        {
-            Host.LeaderboardUrl = url;
-            server.Stop();
-        }
+        StartLeaderboard();
+        SecurePlayerPrefs.SetString("PlayerName", "Ali Worker");
+        SecurePlayerPrefs.SetInt("NameSetted", 1);
+        Load();
+        Play(3);
+        Die();
+        Do("press GMScript.PostHSButton", "run 0.2");
+        HighScoreScript.Highscore entry = Find<HighScoreScript>().highScoresList.Single();
+        Assert.Equal(("Ali Worker", Score), (entry.userName, entry.score));
     }
 
     [Fact]

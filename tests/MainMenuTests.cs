@@ -1,7 +1,5 @@
 using System.Linq;
-using System.Net;
 using System.Net.Http;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Threading.Tasks;
 using SecPlayerPrefs;
@@ -296,38 +294,23 @@ public class MainMenuTests : GameTest
     [Fact]
     public async Task LeaderboardShowsTopScoresBestFirstAndRefreshes()
     {
-        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        var server = new Leaderboard.LeaderboardServer(port, Host.PrivateCode, Host.PublicCode);
-        server.Start();
-        string url = Host.LeaderboardUrl;
-        Host.LeaderboardUrl = "http://localhost:" + port + "/";
-        try
-        {
-            Open();
-            Assert.Equal("1.", Text("TopScore1"));
-            Do("press HSController.SetName Ali", "press HSController.startPostScores 1200", "run 0.1");
-            Assert.Equal("1.Ali - 1200", Text("TopScore1"));
+        StartLeaderboard();
+        Open();
+        Assert.Equal("1.", Text("TopScore1"));
+        Do("press HSController.SetName Ali", "press HSController.startPostScores 1200", "run 0.1");
+        Assert.Equal("1.Ali - 1200", Text("TopScore1"));
 
-            HighScoreScript.AddNewHighScore("Reza", 1500);
-            Do("run 0.1");
-            Assert.Equal("1.Reza - 1500", Text("TopScore1"));
-            Assert.Equal("2.Ali - 1200", Text("TopScore2"));
-            using (HttpClient otherPlayer = new HttpClient())
-                await otherPlayer.GetStringAsync(Host.LeaderboardUrl + Host.PrivateCode + "/add/Sara/2000");
-            Do("run 5");
-            Assert.Equal("1.Reza - 1500", Text("TopScore1"));
-            Do("run 5");
-            Assert.Equal("1.Sara - 2000", Text("TopScore1"));
-            Assert.Equal("3.Ali - 1200", Text("TopScore3"));
-            Assert.Equal("4.", Text("TopScore4"));
-        }
-        finally
-        {
-            Host.LeaderboardUrl = url;
-            server.Stop();
-        }
+        HighScoreScript.AddNewHighScore("Reza", 1500);
+        Do("run 0.1");
+        Assert.Equal("1.Reza - 1500", Text("TopScore1"));
+        Assert.Equal("2.Ali - 1200", Text("TopScore2"));
+        using (HttpClient otherPlayer = new HttpClient())
+            await otherPlayer.GetStringAsync(Host.LeaderboardUrl + Host.PrivateCode + "/add/Sara/2000");
+        Do("run 5");
+        Assert.Equal("1.Reza - 1500", Text("TopScore1"));
+        Do("run 5");
+        Assert.Equal("1.Sara - 2000", Text("TopScore1"));
+        Assert.Equal("3.Ali - 1200", Text("TopScore3"));
+        Assert.Equal("4.", Text("TopScore4"));
     }
 }

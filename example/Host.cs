@@ -96,12 +96,21 @@ public static class Host
         catch (TargetInvocationException e) { Engine.LogException(e.InnerException); }
     }
 
-    /// <summary>A tap on an object's collider: the N-th live object of that name (the first by default).</summary>
+    /// <summary>A tap on an object's collider: the N-th live object of that name (the first by default),
+    /// counted in the order show lists them.</summary>
     static void Click(string name, string n)
     {
-        GameObject go = Live.Where(o => o.name == name).Skip(n == null ? 0 : int.Parse(n) - 1).FirstOrDefault();
+        GameObject go = Engine.Objects.Where(o => o.transform.parent == null).SelectMany(Shown).Where(o => o.name == name).Skip(n == null ? 0 : int.Parse(n) - 1).FirstOrDefault();
         if (go == null) Console.WriteLine("Nothing to click called " + name);
         else Engine.Click(go);
+    }
+
+    static IEnumerable<GameObject> Shown(GameObject go)
+    {
+        if (!go.activeInHierarchy) yield break;
+        yield return go;
+        foreach (Transform child in go.transform.children.ToArray())
+            foreach (GameObject o in Shown(child.gameObject)) yield return o;
     }
 
     /// <summary>What the screen shows: the live objects with their texts, values and animator

@@ -114,12 +114,7 @@ namespace UnityEngine
             Time.now += Time.deltaTime;
             Time.timeSinceLevelLoad += Time.deltaTime;
 
-            foreach (Behaviour b in Behaviours())
-                if (!b.started && b.enabled)
-                {
-                    b.started = true;
-                    Send(b, "Start");
-                }
+            RunStarts();
             foreach (Behaviour b in Behaviours())
                 if (b.started && b.enabled && !b.destroyed && b.gameObject.activeInHierarchy) Send(b, "Update");
             RunInvokes();
@@ -130,6 +125,16 @@ namespace UnityEngine
                 if (b.started && b.enabled && !b.destroyed && b.gameObject.activeInHierarchy) Send(b, "OnGUI");
             Input.EndFrame();
             if (pendingLoad.HasValue) FinishLoad();
+        }
+
+        static void RunStarts()
+        {
+            foreach (Behaviour b in Behaviours())
+                if (!b.started && b.enabled)
+                {
+                    b.started = true;
+                    Send(b, "Start");
+                }
         }
 
         /// <summary>The scene's live objects, in the order they were made.</summary>
@@ -143,9 +148,11 @@ namespace UnityEngine
         }
         public static void Tilt(float x) { Input.acceleration = new Vector3(x, 0, 0); }
 
-        /// <summary>A click on the object: its OnMouseDown, as Unity sends it to a clicked collider.</summary>
+        /// <summary>A click on the object: its OnMouseDown, as Unity sends it to a clicked collider
+        /// (after the Starts still pending, which Unity runs before the frame's input).</summary>
         public static void Click(GameObject go)
         {
+            RunStarts();
             foreach (Component c in go.components.ToArray())
                 if (c is MonoBehaviour m) Send(m, "OnMouseDown");
         }

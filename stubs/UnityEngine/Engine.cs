@@ -245,6 +245,7 @@ namespace UnityEngine
         {
             foreach (Component c in go.components.ToArray())
                 if (c is Behaviour b && b.enabled && c.awoken) Send(c, "OnDisable");
+                else if (c is Rigidbody2D body) body.velocity = body.force = new Vector2(0, 0);
             coroutines.RemoveAll(co => co.owner.gameObject == go);
             foreach (Transform child in go.transform.children.ToArray())
                 if (child.gameObject.active) Deactivate(child.gameObject);

@@ -134,7 +134,7 @@ public static class Host
             string state = State(c);
             if (state != null) sb.Append("  ").Append(state);
         }
-        if (go.GetComponent<Rigidbody2D>() != null || go.GetComponent<Collider2D>() != null) sb.Append("  @").Append(((Vector2)go.transform.position).ToString());
+        if (go.GetComponent<Rigidbody2D>() != null || go.GetComponent<Collider2D>() != null || go.GetComponent<Collider>() != null || go.GetComponent<SpriteRenderer>() != null) sb.Append("  @").Append(((Vector2)go.transform.position).ToString());
         float angle = go.transform.rotation.zAngle;
         if (Math.Abs(angle) > 0.01f && Math.Abs(angle - 360) > 0.01f) sb.AppendFormat(CultureInfo.InvariantCulture, "  rot={0:0.#}", angle);
         sb.Append('\n');

@@ -1,7 +1,6 @@
 /*
  * Scene 6 "2_MiniGame": six sockets ask for a voltage from 1 to 6; the player sets it with the
- * voltage buttons and taps the sockets. The arm slides under the pointer along a backdrop (its
- * 2D box only lets the screen show where it is).
+ * voltage buttons and taps the sockets. The arm slides under the pointer along a backdrop.
  */
 using System.Linq;
 using UnityEngine;
@@ -47,7 +46,6 @@ static class SocketsScene
         Make.Box(Make.Obj("Backdrop", null, 0, 0), 20, 12).center = new Vector3(0, 0, 2);
 
         GameObject arm = Make.Obj("Arm", null, 0, -3);
-        Make.Box2D(arm, 1, 2);
         ui.mg2a2 = arm.AddComponent<MiniGame_2_Arm>();
         mg.jafarHand = arm.AddComponent<SpriteRenderer>();
         mg.MG2Hands = Make.Sprites("Hand", 3);

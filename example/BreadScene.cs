@@ -52,23 +52,11 @@ static class BreadScene
             mg3m.readyBreads[i] = ready;
         }
 
-        GameObject score = Make.Obj("ScoreTen", null, -6, -1, false);
-        score.AddComponent<SpriteRenderer>().sprite = Make.Sprite("PlusTen");
-        mg3m.scoreObject = score.AddComponent<GoUpScript>();
-        mg3m.scoreObject.targetY = Make.Obj("ScoreTenTarget", null, -6, 1).transform;
-        mg3m.scoreObject.targetColor = Make.Colors(2);
-        mg3m.scoreObject.goSpeed = 3;
+        mg3m.scoreObject = Make.Popup("ScoreTen", null, -6, -1);
 
-        TutorialScript tutorial = manager.AddComponent<TutorialScript>();
-        tutorial.LevelType = TutorialScript.TypeOfLevel.Minigame_3;
-        tutorial.tutorialTexts = new[]
-        {
+        Make.Tutorial(manager, TutorialScript.TypeOfLevel.Minigame_3, canvas, Make.Audio("TutorialClick", manager, 0.2f),
             "Welcome to the bakery.", "Raw dough comes to the tray.", "Here is a raw bread.",
             "Tap the pan to oil it.", "Tap the raw bread to bake it.", "Tap the pan to stop oiling.",
-            "Tap the ready bread to hand it over.", "Wait for the kureg.", "Breads that run out end the round.",
-        };
-        tutorial.tutorialPanelAnimator = MiniGameUI.Menu("TutorialPanel", canvas).GetComponent<Animator>();
-        tutorial.tutorialText = Make.Text("TutorialText", tutorial.tutorialPanelAnimator.gameObject);
-        tutorial.clickSound = Make.Audio("TutorialClick", manager, 0.2f);
+            "Tap the ready bread to hand it over.", "Wait for the kureg.", "Breads that run out end the round.");
     }
 }

@@ -39,12 +39,7 @@ static class BricksScene
         mg.goodDialogs = Make.Clips("GoodDialog", 3, 2);
         mg.badDialogs = Make.Clips("BadDialog", 3, 2);
 
-        GameObject score = Make.Obj("Score10", null, 4, -1, false);
-        score.AddComponent<SpriteRenderer>().sprite = Make.Sprite("Plus10");
-        mg.score = score.AddComponent<GoUpScript>();
-        mg.score.targetY = Make.Obj("Score10Target", null, 4, 1).transform;
-        mg.score.targetColor = Make.Colors(2);
-        mg.score.goSpeed = 3;
+        mg.score = Make.Popup("Score10", null, 4, -1);
 
         GameObject brick = Make.Obj("Brick", null, false, "Minigame1_Brick");
         brick.AddComponent<Rigidbody2D>().mass = 10;
@@ -59,12 +54,8 @@ static class BricksScene
         Collider("Ground", "OtherColliders", 0, -3.5f, 20, 1);
         Collider("Wall", "OtherColliders", 9, 0, 1, 12);
 
-        TutorialScript tutorial = game.AddComponent<TutorialScript>();
-        tutorial.LevelType = TutorialScript.TypeOfLevel.Minigame_1;
-        tutorial.tutorialTexts = new[] { "Throw the bricks into the wheelbarrow", "Tap when the marker is on the target", "Good! Once more", "Well done, the time bar refills with good throws" };
-        tutorial.tutorialPanelAnimator = MiniGameUI.Menu("TutorialPanel", canvas).GetComponent<Animator>();
-        tutorial.tutorialText = Make.Text("TutorialText", tutorial.tutorialPanelAnimator.gameObject);
-        tutorial.clickSound = ui.clickSounds[0];
+        Make.Tutorial(game, TutorialScript.TypeOfLevel.Minigame_1, canvas, ui.clickSounds[0],
+            "Throw the bricks into the wheelbarrow", "Tap when the marker is on the target", "Good! Once more", "Well done, the time bar refills with good throws");
     }
 
     static MiniGame1_Colliders Collider(string name, string type, float x, float y, float width, float height)

@@ -50,24 +50,12 @@ static class FurnitureScene
         mg4m.requestToMakeObjectAnimation = mg4m.requestToMakeObjectImage.gameObject.AddComponent<Animation>();
         mg4m.requestSprites = new[] { Make.Sprite("Chair"), Make.Sprite("Desk"), Make.Sprite("Komod") };
 
-        GameObject score = Make.Obj("ScoreTen", null, 0, -2, false);
-        score.AddComponent<SpriteRenderer>().sprite = Make.Sprite("PlusTen");
-        mg4m.scoreTen = score.AddComponent<GoUpScript>();
-        mg4m.scoreTen.targetY = Make.Obj("ScoreTenTarget", null, 0, 0).transform;
-        mg4m.scoreTen.targetColor = Make.Colors(2);
-        mg4m.scoreTen.goSpeed = 3;
+        mg4m.scoreTen = Make.Popup("ScoreTen", null, 0, -2);
 
-        TutorialScript tutorial = manager.AddComponent<TutorialScript>();
-        tutorial.LevelType = TutorialScript.TypeOfLevel.Minigame_4;
-        tutorial.tutorialTexts = new[]
-        {
+        Make.Tutorial(manager, TutorialScript.TypeOfLevel.Minigame_4, canvas, Make.Audio("TutorialClick", manager, 0.2f),
             "Welcome to the workshop.", "Here is what the customer wants.", "These are the parts it needs.",
             "Planks fall on the left, tools on the right.", "Tap a needed part to send it to its place.",
-            "A wrong part costs half a heart.", "A finished piece brings the next order.",
-        };
-        tutorial.tutorialPanelAnimator = MiniGameUI.Menu("TutorialPanel", canvas).GetComponent<Animator>();
-        tutorial.tutorialText = Make.Text("TutorialText", tutorial.tutorialPanelAnimator.gameObject);
-        tutorial.clickSound = Make.Audio("TutorialClick", manager, 0.2f);
+            "A wrong part costs half a heart.", "A finished piece brings the next order.");
     }
 
     /// <summary>The prefab of a falling part: hidden, moved by Translate, a trigger the slots and alarms see.</summary>

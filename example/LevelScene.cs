@@ -97,7 +97,7 @@ static class LevelScene
         player.scoreSprites = new GameObject[3];
         for (int i = 0; i < 3; i++)
         {
-            player.scoreObjects[i] = Popup("ScorePopup" + (i + 1), playerObj, -3, 1.5f);
+            player.scoreObjects[i] = Make.Popup("ScorePopup" + (i + 1), playerObj, -3, 1.5f);
             player.scoreSprites[i] = Make.Obj("ScoreSprite" + (i + 1), playerObj, -3.5f + i * 0.5f, -1.5f);
             player.scoreSprites[i].AddComponent<Animator>();
             player.scoreSprites[i].AddComponent<ScoreObjects>();
@@ -138,7 +138,7 @@ static class LevelScene
         eyes.blinkSE = Make.Audio("BlinkSE", boss.patronEyes, 0.2f);
         eyes.minPelkBetween = 2;
         eyes.maxPelkBetween = 5;
-        gm.scoreShowerWhenConfusion = Popup("ConfusionScorePopup", bossObj, 0, 2);
+        gm.scoreShowerWhenConfusion = Make.Popup("ConfusionScorePopup", bossObj, 0, 2);
 
         GameObject friendObj = Make.Obj("Friend", null, 3, 0);
         friendObj.AddComponent<Animator>();
@@ -172,30 +172,14 @@ static class LevelScene
 
         if (level < 3)
         {
-            TutorialScript tutorial = Make.Add<TutorialScript>("Tutorial", canvas);
-            tutorial.LevelType = TutorialScript.TypeOfLevel.Base;
-            tutorial.tutorialTexts = new string[7];
-            for (int i = 0; i < 7; i++) tutorial.tutorialTexts[i] = "Tutorial step " + (i + 1);
-            GameObject panel = MiniGameUI.Menu("TutorialPanel", canvas);
-            tutorial.tutorialPanelAnimator = panel.GetComponent<Animator>();
-            tutorial.tutorialText = Make.Text("TutorialText", panel);
-            tutorial.clickSound = Make.Audio("TutorialClick", tutorial.gameObject, 0.2f);
+            string[] steps = new string[7];
+            for (int i = 0; i < 7; i++) steps[i] = "Tutorial step " + (i + 1);
+            GameObject tutorial = Make.Obj("Tutorial", canvas);
+            Make.Tutorial(tutorial, TutorialScript.TypeOfLevel.Base, canvas, Make.Audio("TutorialClick", tutorial, 0.2f), steps);
         }
 
         GameObject randomItem = Make.Obj("RandomItem", null, 0, 6);
         Make.Box2D(randomItem, 0.5f, 0.5f, false);
         randomItem.AddComponent<RandomItemScript>().randomX = new[] { -4f, -2f, 0f, 2f, 4f };
-    }
-
-    /// <summary>A score that rises and fades above an object, hidden until shown.</summary>
-    static GoUpScript Popup(string name, GameObject parent, float x, float y)
-    {
-        GameObject go = Make.Obj(name, parent, x, y, false);
-        go.AddComponent<SpriteRenderer>();
-        GoUpScript up = go.AddComponent<GoUpScript>();
-        up.targetY = Make.Obj(name + "Target", parent, x, y + 1).transform;
-        up.targetColor = Make.Colors(2);
-        up.goSpeed = 3;
-        return up;
     }
 }

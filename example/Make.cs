@@ -139,6 +139,31 @@ static class Make
         return go.AddComponent<Camera>();
     }
 
+    /// <summary>A score that rises and fades from (x, y), hidden until it is shown.</summary>
+    public static GoUpScript Popup(string name, GameObject parent, float x, float y)
+    {
+        GameObject go = Obj(name, parent, x, y, false);
+        go.AddComponent<SpriteRenderer>().sprite = Sprite(name);
+        GoUpScript up = go.AddComponent<GoUpScript>();
+        up.targetY = Obj(name + "Target", parent, x, y + 2).transform;
+        up.targetColor = Colors(2);
+        up.goSpeed = 3;
+        return up;
+    }
+
+    /// <summary>The tutorial on the game's object, with its panel (hidden until Start opens it) on the canvas.</summary>
+    public static TutorialScript Tutorial(GameObject on, TutorialScript.TypeOfLevel type, GameObject canvas, AudioSource click, params string[] texts)
+    {
+        TutorialScript tutorial = on.AddComponent<TutorialScript>();
+        tutorial.LevelType = type;
+        tutorial.tutorialTexts = texts;
+        GameObject panel = Obj("TutorialPanel", canvas, false);
+        tutorial.tutorialPanelAnimator = panel.AddComponent<Animator>();
+        tutorial.tutorialText = Text("TutorialText", panel);
+        tutorial.clickSound = click;
+        return tutorial;
+    }
+
     /// <summary>The frame-rate overlay every scene has.</summary>
     public static FPS Fps()
     {

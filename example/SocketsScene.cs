@@ -35,12 +35,7 @@ static class SocketsScene
             MiniGame_2_CooshPoint cp = point.AddComponent<MiniGame_2_CooshPoint>();
             cp.voltajRequestText = point.AddComponent<TextMesh>();
             cp.voltajNumbers = new[] { 100, 200, 300, 400, 500, 600 };
-            GameObject score = Make.Obj("Score10_" + (i + 1), null, x, y, false);
-            score.AddComponent<SpriteRenderer>().sprite = Make.Sprite("Plus10");
-            cp.scoreObject = score.AddComponent<GoUpScript>();
-            cp.scoreObject.targetY = Make.Obj("Score10Target" + (i + 1), null, x, y + 1.5f).transform;
-            cp.scoreObject.targetColor = Make.Colors(2);
-            cp.scoreObject.goSpeed = 3;
+            cp.scoreObject = Make.Popup("Score10_" + (i + 1), null, x, y);
             mg.cooshPoints[i] = point;
         }
         Make.Box(Make.Obj("Backdrop", null, 0, 0), 20, 12).center = new Vector3(0, 0, 2);
@@ -50,12 +45,8 @@ static class SocketsScene
         mg.jafarHand = arm.AddComponent<SpriteRenderer>();
         mg.MG2Hands = Make.Sprites("Hand", 3);
 
-        TutorialScript tutorial = game.AddComponent<TutorialScript>();
-        tutorial.LevelType = TutorialScript.TypeOfLevel.Minigame_2;
-        tutorial.mg2m = mg;
-        tutorial.tutorialTexts = new[] { "Sockets light up and ask for a voltage", "Tap a socket only with its voltage", "Here is a socket", "It asks for 200", "Raise the voltage", "Now tap the socket", "Each good tap scores and adds time", "Well done!" };
-        tutorial.tutorialPanelAnimator = MiniGameUI.Menu("TutorialPanel", canvas).GetComponent<Animator>();
-        tutorial.tutorialText = Make.Text("TutorialText", tutorial.tutorialPanelAnimator.gameObject);
-        tutorial.clickSound = ui.clickSounds[0];
+        Make.Tutorial(game, TutorialScript.TypeOfLevel.Minigame_2, canvas, ui.clickSounds[0],
+            "Sockets light up and ask for a voltage", "Tap a socket only with its voltage", "Here is a socket", "It asks for 200",
+            "Raise the voltage", "Now tap the socket", "Each good tap scores and adds time", "Well done!").mg2m = mg;
     }
 }

@@ -86,6 +86,7 @@ public static class Host
             Console.WriteLine("No button for " + target);
             return;
         }
+        Engine.StartPending();
         object[] args = new object[0];
         if (argument != null)
         {

@@ -114,7 +114,7 @@ namespace UnityEngine
             Time.now += Time.deltaTime;
             Time.timeSinceLevelLoad += Time.deltaTime;
 
-            RunStarts();
+            StartPending();
             foreach (Behaviour b in Behaviours())
                 if (b.started && b.enabled && !b.destroyed && b.gameObject.activeInHierarchy) Send(b, "Update");
             RunInvokes();
@@ -127,7 +127,8 @@ namespace UnityEngine
             if (pendingLoad.HasValue) FinishLoad();
         }
 
-        static void RunStarts()
+        /// <summary>The Starts still pending, which Unity runs before a frame's input and updates.</summary>
+        public static void StartPending()
         {
             foreach (Behaviour b in Behaviours())
                 if (!b.started && b.enabled)
@@ -148,11 +149,10 @@ namespace UnityEngine
         }
         public static void Tilt(float x) { Input.acceleration = new Vector3(x, 0, 0); }
 
-        /// <summary>A click on the object: its OnMouseDown, as Unity sends it to a clicked collider
-        /// (after the Starts still pending, which Unity runs before the frame's input).</summary>
+        /// <summary>A click on the object: its OnMouseDown, as Unity sends it to a clicked collider.</summary>
         public static void Click(GameObject go)
         {
-            RunStarts();
+            StartPending();
             foreach (Component c in go.components.ToArray())
                 if (c is MonoBehaviour m) Send(m, "OnMouseDown");
         }

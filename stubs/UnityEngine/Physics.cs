@@ -72,7 +72,6 @@ namespace UnityEngine
     public class BoxCollider2D : Collider2D
     {
         public Vector2 size = new Vector2(1, 1);
-        public Vector2 offset;
     }
 
     public class Rigidbody2D : Component
@@ -153,9 +152,8 @@ namespace UnityEngine
         static bool Overlap(BoxCollider2D a, BoxCollider2D b)
         {
             Vector3 pa = a.transform.position, pb = b.transform.position, sa = a.transform.localScale, sb = b.transform.localScale;
-            float ax = pa.x + a.offset.x * sa.x, ay = pa.y + a.offset.y * sa.y, bx = pb.x + b.offset.x * sb.x, by = pb.y + b.offset.y * sb.y;
-            return Math.Abs(ax - bx) * 2 < Math.Abs(a.size.x * sa.x) + Math.Abs(b.size.x * sb.x)
-                && Math.Abs(ay - by) * 2 < Math.Abs(a.size.y * sa.y) + Math.Abs(b.size.y * sb.y);
+            return Math.Abs(pa.x - pb.x) * 2 < Math.Abs(a.size.x * sa.x) + Math.Abs(b.size.x * sb.x)
+                && Math.Abs(pa.y - pb.y) * 2 < Math.Abs(a.size.y * sa.y) + Math.Abs(b.size.y * sb.y);
         }
     }
 }

@@ -31,7 +31,7 @@ public abstract class GameTest : IDisposable
         Console.SetOut(output);
     }
 
-    public virtual void Dispose()
+    public void Dispose()
     {
         Console.SetOut(console);
         Engine.Reset();

@@ -66,14 +66,7 @@ static class LevelScene
         gm.realyButtons = new[] { Make.Obj("RestartButton", gm.diedMenu, false), Make.Obj("MenuButton", gm.diedMenu, false) };
         gm.feakButton = new[] { Make.Obj("FeakRestartButton", gm.diedMenu), Make.Obj("FeakMenuButton", gm.diedMenu) };
         Make.Obj("PostScoreButton", gm.diedMenu);
-        Ending ending = Make.Add<Ending>("Ending", canvas);
-        ending.countingSound = Make.Audio("CountingSound", ending.gameObject, 0.1f);
-        ending.scoreText = Make.Text("DiedScoreText", gm.diedMenu, "0");
-        ending.coinsText = Make.Text("DiedCoinsText", gm.diedMenu, "0");
-        ending.bestScoreText = Make.Text("DiedBestScoreText", gm.diedMenu, "0");
-        ending.waitTimes = new[] { 0.5f, 0.3f, 0.3f };
-        ending.countingDurations = new[] { 1f, 1f, 1f };
-        gm.ok = ending;
+        gm.ok = MiniGameUI.Ending(canvas, gm.diedMenu);
 
         gm.resumeWithMenu = MiniGameUI.Menu("ResumeWithMenu", canvas);
         gm.circleTime = Make.Image("CircleTime", gm.resumeWithMenu);

@@ -30,14 +30,7 @@ static class MiniGameUI
         ui.record = Make.Obj("Record", ui.diedMenu, false);
         ui.realyButtons = new[] { Make.Obj("RestartButton", ui.diedMenu, false), Make.Obj("MenuButton", ui.diedMenu, false) };
         ui.feakButton = new[] { Make.Obj("FeakRestartButton", ui.diedMenu), Make.Obj("FeakMenuButton", ui.diedMenu) };
-        Ending ending = Make.Add<Ending>("Ending", canvas);
-        ending.countingSound = Make.Audio("CountingSound", ending.gameObject, 0.1f);
-        ending.scoreText = Make.Text("DiedScoreText", ui.diedMenu, "0");
-        ending.coinsText = Make.Text("DiedCoinsText", ui.diedMenu, "0");
-        ending.bestScoreText = Make.Text("DiedBestScoreText", ui.diedMenu, "0");
-        ending.waitTimes = new[] { 0.5f, 0.3f, 0.3f };
-        ending.countingDurations = new[] { 1f, 1f, 1f };
-        ui.ok = ending;
+        ui.ok = Ending(canvas, ui.diedMenu);
 
         ui.resumeWithMenu = Menu("ResumeWithMenu", canvas);
         ui.circleTime = Make.Image("CircleTime", ui.resumeWithMenu);
@@ -55,6 +48,19 @@ static class MiniGameUI
         ui.clickSounds = Make.Audios("ClickSound", ui.gameObject, 2, 0.2f);
         ui.diedSound = Make.Audio("DiedSound", ui.gameObject, 1);
         return ui;
+    }
+
+    /// <summary>The Ending that counts on the death menu, on an object live from the start.</summary>
+    public static Ending Ending(GameObject canvas, GameObject diedMenu)
+    {
+        Ending ending = Make.Add<Ending>("Ending", canvas);
+        ending.countingSound = Make.Audio("CountingSound", ending.gameObject, 0.1f);
+        ending.scoreText = Make.Text("DiedScoreText", diedMenu, "0");
+        ending.coinsText = Make.Text("DiedCoinsText", diedMenu, "0");
+        ending.bestScoreText = Make.Text("DiedBestScoreText", diedMenu, "0");
+        ending.waitTimes = new[] { 0.5f, 0.3f, 0.3f };
+        ending.countingDurations = new[] { 1f, 1f, 1f };
+        return ending;
     }
 
     /// <summary>A hidden panel that an Animator shows and hides.</summary>

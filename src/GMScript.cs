@@ -710,6 +710,8 @@ public class GMScript : MonoBehaviour {
         clickSounds[1].Play();
         isSearchingForADS = false;
         isResumeWith = false;
+        isDied = false;
+        circleTime.fillAmount = 1;
         paused = false;
         khastegiSlider.value = 100;
         DeactiveAllPanels();

@@ -308,6 +308,8 @@ public class UIGeneralScript : MonoBehaviour {
 		clickSounds [1].Play ();
 		isSearchingForADS = false;
 		isResumeWith = false;
+		isDied = false;
+		circleTime.fillAmount = 1;
 		readyMenu.SetActive (false);
 
 		// Each branch undoes the death state of the mini-game named by the key. It refills timers,

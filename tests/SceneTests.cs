@@ -1,10 +1,12 @@
 using SecPlayerPrefs;
+using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
 public class SceneTests : GameTest
 {
     static string Text(string name) { return Obj(name).GetComponent<Text>().text; }
+    static bool Shown(string name) { return Obj(name).activeInHierarchy; }
 
     [Fact]
     public void FpsOverlayShowsFrameTimeAndRate()
@@ -48,5 +50,25 @@ public class SceneTests : GameTest
             Assert.Equal("1.Bargozari", Text("TopScore1"));
         }
         finally { Host.PublicCode = Host.Setting("LEADERBOARD_PUBLIC_CODE", "public-code"); }
+    }
+
+    [Fact]
+    public void AContinueInTheOffersLastSecondLeavesTheNextOfferToEndTheGame()
+    {
+        SecurePlayerPrefs.SetInt("Game_Tutorial", 1);
+        SecurePlayerPrefs.SetInt("MG2_Tutorial", 1);
+        foreach (string ui in new[] { "GMScript", "UIGeneralScript" })
+        {
+            string work = ui == "GMScript" ? "press PlayerScript.PlayerOn" : "run 0";
+            Do("load " + (ui == "GMScript" ? "1" : "2_MiniGame"), "run 0.1", work);
+            Image circle = Obj("CircleTime").GetComponent<Image>();
+            for (int i = 0; i < 2000 && !(Shown("ResumeWithMenu") && circle.fillAmount < 0.1f); i++) Do("run 0.02");
+            Assert.True(circle.fillAmount < 0.1f);
+            Do("press " + ui + ".ResumeWithADS", "press " + ui + ".OKWatchVideo", "run 0.1", "press " + ui + ".ResumeAfterResumeWith", work, "run 2");
+            Assert.False(Shown("DiedMenu") || Shown("ResumeWithMenu"));
+            for (int i = 0; i < 600 && !Shown("ResumeWithMenu"); i++) Do("run 0.1");
+            Do("run 6");
+            Assert.True(Shown("DiedMenu"), ui);
+        }
     }
 }

@@ -75,12 +75,14 @@ public static class Host
 
     static IEnumerable<GameObject> Live { get { return Engine.Objects.Where(o => o.activeInHierarchy); } }
 
-    /// <summary>A UI button's click: the public method of the scene's component, with the button's argument.</summary>
+    /// <summary>A UI button's click: the public method of the scene's component, with the button's argument.
+    /// Without one, a method that takes one string gets an empty text, as from an emptied input field.</summary>
     static void Press(string target, string argument)
     {
         string[] parts = target.Split('.');
         Component component = Live.Concat(Engine.Objects).SelectMany(o => o.components).FirstOrDefault(c => c.GetType().Name == parts[0]);
-        MethodInfo method = component == null ? null : component.GetType().GetMethods().FirstOrDefault(m => m.Name == parts[1] && m.GetParameters().Length == (argument == null ? 0 : 1));
+        MethodInfo method = component == null ? null : component.GetType().GetMethods().Where(m => m.Name == parts[1]).OrderBy(m => m.GetParameters().Length).FirstOrDefault(m =>
+            m.GetParameters().Length == (argument == null ? 0 : 1) || argument == null && m.GetParameters().Select(p => p.ParameterType).SequenceEqual(new[] { typeof(string) }));
         if (method == null)
         {
             Console.WriteLine("No button for " + target);
@@ -88,8 +90,9 @@ public static class Host
         }
         Engine.StartPending();
         object[] args = new object[0];
-        if (argument != null)
+        if (method.GetParameters().Length == 1)
         {
+            argument = argument ?? "";
             Type type = method.GetParameters()[0].ParameterType;
             args = new[] { type == typeof(GameObject) ? Engine.Objects.FirstOrDefault(o => o.name == argument) : type == typeof(string) ? argument : Convert.ChangeType(argument, type, CultureInfo.InvariantCulture) };
         }
@@ -153,6 +156,7 @@ public static class Host
                 string image = ((i.sprite != null ? "image=" + i.sprite.name + " " : "") + (i.fillAmount < 1 ? string.Format(CultureInfo.InvariantCulture, "fill={0:0.00}", i.fillAmount) : "")).Trim();
                 return image.Length > 0 ? image : null;
             case SpriteRenderer r: return r.sprite != null ? "sprite=" + r.sprite.name : null;
+            case MeshRenderer r: return r.sharedMaterial != null && r.sharedMaterial.mainTexture != null ? "texture=" + r.sharedMaterial.mainTexture.name : null;
             case Animation a: return a.clip != null ? "plays " + a.clip : null;
             case Animator a: return a.parameters.Count == 0 ? null : "{" + string.Join(", ", a.parameters.Select(p => p.Key + "=" + Convert.ToString(p.Value, CultureInfo.InvariantCulture))) + "}";
             case AudioSource s: return s.isPlaying ? "(sound)" : null;

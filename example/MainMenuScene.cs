@@ -103,7 +103,7 @@ static class MainMenuScene
         look.characterEyes = Make.Obj("Eyes", character);
         look.characterGlasses = Make.Objs("Glasses", character, 4, false);
         look.characterHats = Make.Objs("Hat", character, 4, false);
-        look.jafarMat = new Material { name = "CharacterMaterial" };
+        look.jafarMat = character.AddComponent<MeshRenderer>().sharedMaterial = new Material { name = "CharacterMaterial" };
         look.characterCostumTextures = new[] { new Texture { name = "Costum1" }, new Texture { name = "Costum2" }, new Texture { name = "Costum3" } };
 
         CostumManager shop = look.gameObject.AddComponent<CostumManager>();

@@ -204,6 +204,11 @@ public class MainMenuTests : GameTest
         Assert.False(Active("Glasses2"));
         Assert.Equal(0, Pref("Glasses"));
         Assert.Equal(200, Pref("PlayerCoin"));
+
+        Do("press CostumManager.BuyFullCostum 2");
+        Assert.Contains("Character  texture=Costum2", Screen);
+        Do("press CostumSetting.ExitFromCostumMenu");
+        Assert.Contains("Character  texture=Costum1", Screen);
     }
 
     [Fact]
@@ -281,9 +286,10 @@ public class MainMenuTests : GameTest
         Open();
         Do("press MainMenuManger.ClickButton HSButton", "press MainMenuManger.ClickButton GetName");
         Assert.Equal(Hidden, Clip("HSPanel"));
-        Find<HSController>().SetName("  ");
-        Do("press MainMenuManger.ClickButton BackGetName");
+        Do("press HSController.SetName", "press MainMenuManger.ClickButton BackGetName");
         Assert.Equal(Shown, Clip("GetNamePanel"));
+        Assert.Contains("ClickSE3  (sound)", Screen);
+        Assert.DoesNotContain("No button", Log);
         Assert.Equal(0, Pref("NameSetted"));
 
         Do("press HSController.SetName Ali", "press MainMenuManger.ClickButton BackGetName");

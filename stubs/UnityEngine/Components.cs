@@ -1,7 +1,7 @@
 /*
  * Plain stand-in for the Unity engine: the built-in components and assets the scripts use (UI
- * Text, Slider and Image, SpriteRenderer, TextMesh, Camera, AudioSource, Animator, Animation, GUI).
- * They keep their state for the host to show; nothing is drawn or heard.
+ * Text, Slider and Image, SpriteRenderer, MeshRenderer, TextMesh, Camera, AudioSource, Animator,
+ * Animation, GUI). They keep their state for the host to show; nothing is drawn or heard.
  */
 using System;
 using System.Collections.Generic;
@@ -20,6 +20,11 @@ namespace UnityEngine
     {
         public Sprite sprite;
         public Color color = new Color(1, 1, 1, 1);
+    }
+
+    public class MeshRenderer : Component
+    {
+        public Material sharedMaterial;
     }
 
     public class TextMesh : Component

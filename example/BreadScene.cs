@@ -18,7 +18,6 @@ static class BreadScene
         MiniGame_3_Manager mg3m = manager.AddComponent<MiniGame_3_Manager>();
         mg3m.uiG = ui;
         mg3m.scoreInGameText = ui.scoreInGameText;
-        mg3m.coinInGameText = ui.coinInGameText;
         mg3m.backgroundMusic = ui.backgroundMusic;
         mg3m.diedSound = ui.diedSound;
         mg3m.scoreSound = Make.Audio("ScoreSound", manager, 0.5f);

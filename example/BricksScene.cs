@@ -44,7 +44,6 @@ static class BricksScene
         GameObject brick = Make.Obj("Brick", null, false, "Minigame1_Brick");
         brick.AddComponent<Rigidbody2D>().mass = 10;
         Make.Box2D(brick, 0.4f, 0.4f, false);
-        mg.brickObject = brick;
         mg.brickObjectPooler = Make.Add<ObjectPooler>("BrickPooler");
         mg.brickObjectPooler.pooledObject = brick;
 

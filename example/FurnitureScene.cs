@@ -35,8 +35,8 @@ static class FurnitureScene
         mg4m.toolNeedButtons = new GameObject[4];
         for (int i = 0; i < 4; i++)
         {
-            mg4m.tahtaNeedButtons[i] = Need("PlankNeed" + (i + 1), MiniGame_4_NeedObject.TypeOfNeedding.tahta, plankSprites, -4.5f, 3 - 1.5f * i, mg4m);
-            mg4m.toolNeedButtons[i] = Need("ToolNeed" + (i + 1), MiniGame_4_NeedObject.TypeOfNeedding.tool, toolSprites, 4.5f, 3 - 1.5f * i, mg4m);
+            mg4m.tahtaNeedButtons[i] = Need("PlankNeed" + (i + 1), plankSprites, -4.5f, 3 - 1.5f * i, mg4m);
+            mg4m.toolNeedButtons[i] = Need("ToolNeed" + (i + 1), toolSprites, 4.5f, 3 - 1.5f * i, mg4m);
         }
 
         MiniGame_4_HeartManager hearts = Make.Add<MiniGame_4_HeartManager>("Hearts", canvas);
@@ -89,12 +89,11 @@ static class FurnitureScene
         Make.Box2D(go, 1, 1);
     }
 
-    static GameObject Need(string name, MiniGame_4_NeedObject.TypeOfNeedding type, Sprite[] sprites, float x, float y, MiniGame_4_Manager mg4m)
+    static GameObject Need(string name, Sprite[] sprites, float x, float y, MiniGame_4_Manager mg4m)
     {
         GameObject slot = Make.Obj(name, null, x, y, false);
         MiniGame_4_NeedObject need = slot.AddComponent<MiniGame_4_NeedObject>();
         need.mg4m = mg4m;
-        need.needType = type;
         need.aColors = Make.Colors(2);
         need.tahtaSprites = sprites;
         need.insideTahtaObject = Make.Add<SpriteRenderer>("Inside", slot);

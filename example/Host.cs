@@ -63,9 +63,7 @@ public static class Host
                 break;
             case "tilt": Engine.Tilt(Number(arg)); break;
             case "show": Console.Write(Show()); break;
-            case "quit":
-                PlayerPrefs.Save();
-                return false;
+            case "quit": return false;
             default: Console.WriteLine("Unknown command: " + words[0]); break;
         }
         return !Engine.QuitRequested;

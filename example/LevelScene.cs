@@ -10,7 +10,6 @@ static class LevelScene
     public static void Build(int level)
     {
         Make.Fps();
-        Make.MainCamera();
         GameObject canvas = Make.Obj("Canvas");
         GameObject gmObj = Make.Obj("GameManager", null, true, "GameManager");
         GMScript gm = gmObj.AddComponent<GMScript>();
@@ -65,7 +64,6 @@ static class LevelScene
         gm.record = Make.Obj("Record", gm.diedMenu, false);
         gm.realyButtons = new[] { Make.Obj("RestartButton", gm.diedMenu, false), Make.Obj("MenuButton", gm.diedMenu, false) };
         gm.feakButton = new[] { Make.Obj("FeakRestartButton", gm.diedMenu), Make.Obj("FeakMenuButton", gm.diedMenu) };
-        Make.Obj("PostScoreButton", gm.diedMenu);
         gm.ok = MiniGameUI.Ending(canvas, gm.diedMenu);
 
         gm.resumeWithMenu = MiniGameUI.Menu("ResumeWithMenu", canvas);
@@ -87,13 +85,12 @@ static class LevelScene
         player.speedItemEffect = Make.Obj("SpeedItemEffect", playerObj, false);
         player.scoreImprove = new[] { 10, 15, 20 };
         player.scoreObjects = new GoUpScript[3];
-        player.scoreSprites = new GameObject[3];
         for (int i = 0; i < 3; i++)
         {
             player.scoreObjects[i] = Make.Popup("ScorePopup" + (i + 1), playerObj, -3, 1.5f);
-            player.scoreSprites[i] = Make.Obj("ScoreSprite" + (i + 1), playerObj, -3.5f + i * 0.5f, -1.5f);
-            player.scoreSprites[i].AddComponent<Animator>();
-            player.scoreSprites[i].AddComponent<ScoreObjects>();
+            GameObject scoreSprite = Make.Obj("ScoreSprite" + (i + 1), playerObj, -3.5f + i * 0.5f, -1.5f);
+            scoreSprite.AddComponent<Animator>();
+            scoreSprite.AddComponent<ScoreObjects>();
         }
         player.scoreSE = Make.Audios("ScoreSE", playerObj, 3, 0.3f);
         player.playerAudioManager = Make.Audio("PlayerAudioManager", playerObj, 0);

@@ -19,7 +19,6 @@ static class MainMenuScene
         menu.clickSE = Make.Audios("ClickSE", menu.gameObject, 3, 0.2f);
         menu.buySucces = Make.Audio("BuySuccess", menu.gameObject, 0.5f);
         menu.coinText = Make.Text("CoinText", canvas);
-        menu.coinFeak = 0;
 
         string[] buttons = { "PlayButton", "InfoButton", "UpgrateButton", "HSButton", "CostumButton", "BuyingCoinButton", "ShopButton" };
         menu.hideInClick = new GameObject[buttons.Length];
@@ -35,7 +34,7 @@ static class MainMenuScene
         menu.coinNotEnough = Make.Add<Animation>("BuyingCoinPanel", canvas);
 
         menu.SelectLevelPanel = Make.Add<Animation>("SelectLevelPanel", canvas);
-        GameObject levels = menu.selectLevelPanel = menu.SelectLevelPanel.gameObject;
+        GameObject levels = menu.SelectLevelPanel.gameObject;
         menu.highScoreShowers = new Text[8];
         for (int i = 0; i < 4; i++)
         {
@@ -61,21 +60,18 @@ static class MainMenuScene
         menu.panelAnimator = menu.panelObject.AddComponent<Animator>();
         menu.loadingText = Make.Text("LoadingText", menu.panelObject);
         menu.loadingTexts = new[] { "Loading...", "Off to the office...", "The boss is watching..." };
-        menu.miniGameError = Make.Obj("MiniGameError", levels, false);
 
         BuildCostumes(menu, menu.costumMenuPanel.gameObject);
 
         InAppStore store = Make.Add<InAppStore>("InAppStore");
         store.gameObject.AddComponent<CheckIABValidate>();
         store.mmm = menu;
-        store.coinText = menu.coinText;
         store.products = new[]
         {
             new Product { productId = "coins_1500" }, new Product { productId = "coins_3000" },
             new Product { productId = "coins_5000" }, new Product { productId = "coins_10000" },
             new Product { productId = "remove_ads", type = Product.ProductType.NonConsumable }
         };
-        store.successDialog = Make.Obj("SuccessDialog", canvas, false);
         store.errorDialog = Make.Obj("ErrorDialog", canvas, false);
         store.loadingDialog = Make.Obj("LoadingDialog", canvas, false);
 
@@ -109,8 +105,6 @@ static class MainMenuScene
         CostumManager shop = look.gameObject.AddComponent<CostumManager>();
         shop.mmm = menu;
         shop.costumSettingObject = look;
-        shop.jafarMat = look.jafarMat;
-        shop.textures = look.characterCostumTextures;
         shop.feak = 2;
         shop.checkingGlasses = new bool[4];
         shop.checkingHats = new bool[4];

@@ -132,9 +132,9 @@ static class Make
     }
 
     /// <summary>The orthographic camera tagged MainCamera, 10 units high, looking along +z.</summary>
-    public static Camera MainCamera(GameObject parent = null)
+    public static Camera MainCamera()
     {
-        GameObject go = Obj("Main Camera", parent, 0, 0, true, "MainCamera");
+        GameObject go = Obj("Main Camera", null, 0, 0, true, "MainCamera");
         go.transform.position = new Vector3(0, 0, -10);
         return go.AddComponent<Camera>();
     }

@@ -1,8 +1,8 @@
 /*
  * Keeps inactive copies of one prefab under its own object and hands them out, so the balloon's
  * dropped objects, the bricks of mini-game 1 and the falling parts of mini-game 4 are reused
- * rather than made anew. GetPooledObject returns an inactive copy, making a new one only when
- * willGrow allows it; the caller activates and places it.
+ * rather than made anew. GetPooledObject returns an inactive copy, or a new one when every copy is
+ * in use; the caller activates and places it.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -10,25 +10,8 @@ using UnityEngine;
 public class ObjectPooler : MonoBehaviour {
 
 	public GameObject pooledObject;
-	public int pooledAmount = 10;
-	public bool willGrow = true;
 
-	List<GameObject> pooledObjects;
-
-	void Awake () {
-		pooledObjects = new List<GameObject> ();
-		for (int i = 0; i < pooledAmount; i++) {
-			AddPooledObject ();
-		}
-	}
-
-	GameObject AddPooledObject () {
-		GameObject obj = Instantiate (pooledObject);
-		obj.transform.parent = transform;
-		obj.SetActive (false);
-		pooledObjects.Add (obj);
-		return obj;
-	}
+	List<GameObject> pooledObjects = new List<GameObject> ();
 
 	public GameObject GetPooledObject () {
 		for (int i = 0; i < pooledObjects.Count; i++) {
@@ -37,10 +20,10 @@ public class ObjectPooler : MonoBehaviour {
 			}
 		}
 
-		if (willGrow) {
-			return AddPooledObject ();
-		}
-
-		return null;
+		GameObject obj = Instantiate (pooledObject);
+		obj.transform.parent = transform;
+		obj.SetActive (false);
+		pooledObjects.Add (obj);
+		return obj;
 	}
 }

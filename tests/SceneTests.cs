@@ -23,7 +23,8 @@ public class SceneTests : GameTest
         SecurePlayerPrefs.SetInt("Game_Tutorial", 1);
         Do("load 0", "run 0.1", "press HSController.SetName Mina", "press MainMenuManger.GoLevel1", "run 3.1", "press PlayerScript.PlayerOn");
         GMScript gm = Find<GMScript>();
-        while (!gm.isResumeWith) Do("run 0.1");
+        for (int i = 0; i < 200 && !gm.isResumeWith; i++) Do("run 0.1");
+        Assert.True(gm.isResumeWith);
         int score = gm.scoreInGame + 9173, coins = 400 + score / 2;
         Assert.True(score > 0);
         Do("press GMScript.ExitEndFortune", "run 1.1", "press GMScript.PostHSButton", "press GMScript.ShortFunctions 2", "run 0.2");

@@ -1,11 +1,9 @@
 /*
  * Keeps values in PlayerPrefs encrypted: each key name is stored as a keyed hash and each value as
  * AES ciphertext, so the saved PlayerPrefs show neither in plain text. Every value is kept as
- * text; a key never set reads as 0, 0f, false or "". The last value read for each key is kept
- * decrypted, since the scripts read the same keys every frame.
+ * text; a key never set reads as 0, 0f, false or "".
  */
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.Security.Cryptography;
 using System.Text;
@@ -18,8 +16,6 @@ namespace SecPlayerPrefs
         const string secret = "SecPlayerPrefs-7c1e94d2a5f0";
         static readonly byte[] secretBytes = SHA256.HashData(Encoding.UTF8.GetBytes(secret));
         static readonly Aes aes = CreateAes();
-        static readonly Dictionary<string, string> hashedKeys = new Dictionary<string, string>();
-        static readonly Dictionary<string, KeyValuePair<string, string>> lastRead = new Dictionary<string, KeyValuePair<string, string>>();
 
         static Aes CreateAes()
         {
@@ -30,13 +26,7 @@ namespace SecPlayerPrefs
 
         static string Hashed(string key)
         {
-            string hashed;
-            if (!hashedKeys.TryGetValue(key, out hashed))
-            {
-                hashed = Convert.ToBase64String(HMACSHA256.HashData(secretBytes, Encoding.UTF8.GetBytes(key)));
-                hashedKeys[key] = hashed;
-            }
-            return hashed;
+            return Convert.ToBase64String(HMACSHA256.HashData(secretBytes, Encoding.UTF8.GetBytes(key)));
         }
 
         public static void SetString(string key, string value)
@@ -53,13 +43,8 @@ namespace SecPlayerPrefs
         {
             string hashed = Hashed(key);
             if (!PlayerPrefs.HasKey(hashed)) return "";
-            string stored = PlayerPrefs.GetString(hashed);
-            KeyValuePair<string, string> last;
-            if (lastRead.TryGetValue(hashed, out last) && last.Key == stored) return last.Value;
-            byte[] data = Convert.FromBase64String(stored);
-            string value = Encoding.UTF8.GetString(aes.DecryptCbc(data.AsSpan(16), data.AsSpan(0, 16)));
-            lastRead[hashed] = new KeyValuePair<string, string>(stored, value);
-            return value;
+            byte[] data = Convert.FromBase64String(PlayerPrefs.GetString(hashed));
+            return Encoding.UTF8.GetString(aes.DecryptCbc(data.AsSpan(16), data.AsSpan(0, 16)));
         }
 
         public static void SetInt(string key, int value) { SetString(key, value.ToString(CultureInfo.InvariantCulture)); }

@@ -32,11 +32,11 @@ static class FurnitureScene
         Alarm("ToolDestroyer", MiniGame_4_SpawnAlarm.TypeOfCreator.tools, MiniGame_4_SpawnAlarm.TypeOfCollider.Destroyer, 7, -6.5f, mg4m);
 
         mg4m.tahtaNeedButtons = new GameObject[4];
-        mg4m.toolNeedButtons = new GameObject[4];
+        mg4m.toolNeedButtons = new GameObject[3];
         for (int i = 0; i < 4; i++)
         {
             mg4m.tahtaNeedButtons[i] = Need("PlankNeed" + (i + 1), plankSprites, -4.5f, 3 - 1.5f * i, mg4m);
-            mg4m.toolNeedButtons[i] = Need("ToolNeed" + (i + 1), toolSprites, 4.5f, 3 - 1.5f * i, mg4m);
+            if (i < 3) mg4m.toolNeedButtons[i] = Need("ToolNeed" + (i + 1), toolSprites, 4.5f, 3 - 1.5f * i, mg4m);
         }
 
         MiniGame_4_HeartManager hearts = Make.Add<MiniGame_4_HeartManager>("Hearts", canvas);

@@ -14,8 +14,8 @@ static class LevelScene
         GameObject gmObj = Make.Obj("GameManager", null, true, "GameManager");
         GMScript gm = gmObj.AddComponent<GMScript>();
         gmObj.AddComponent<HSController>();
-        HighScoreShower hs = gmObj.AddComponent<HighScoreShower>();
-        hs.highScoreTexts = new Text[0];
+        HighScoreScript hs = gmObj.AddComponent<HighScoreScript>();
+        gmObj.AddComponent<HighScoreShower>().highScoreTexts = new Text[0];
         hs.webURL = Host.LeaderboardUrl;
         hs.privateCode = Host.PrivateCode;
         hs.publicCode = Host.PublicCode;

@@ -1,7 +1,8 @@
 /*
  * Scene 0, the main menu: MainMenuManger with its animated panels, level buttons and upgrades, the
  * costume shop (CostumManager, CostumSetting and the character), the coin shop (InAppStore on the
- * billing stand-in), the leaderboard (HSController, HighScoreShower), the camera and the FPS overlay.
+ * billing stand-in), the leaderboard (HSController, HighScoreScript, HighScoreShower), the camera
+ * and the FPS overlay.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -77,11 +78,11 @@ static class MainMenuScene
 
         HSController names = Make.Add<HSController>("Leaderboard");
         names.isGoHereWithHighScorePanel = true;
-        HighScoreShower board = names.gameObject.AddComponent<HighScoreShower>();
+        HighScoreScript board = names.gameObject.AddComponent<HighScoreScript>();
         board.webURL = Host.LeaderboardUrl;
         board.privateCode = Host.PrivateCode;
         board.publicCode = Host.PublicCode;
-        board.highScoreTexts = Make.Texts("TopScore", menu.HSPanel.gameObject, 5);
+        names.gameObject.AddComponent<HighScoreShower>().highScoreTexts = Make.Texts("TopScore", menu.HSPanel.gameObject, 5);
     }
 
     /// <summary>The lock and the play button of level N and of mini-game N, locked.</summary>

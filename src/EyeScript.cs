@@ -52,6 +52,7 @@ public class EyeScript : MonoBehaviour
 	public void StopConfusing(){
 		isConfusing = false;
 		myAnim.SetBool ("Confusion", false);	
-		Invoke ("PelkTrue", pelkTime);
+		if (!IsInvoking ("PelkTrue") && !IsInvoking ("PelkFalse"))
+			Invoke ("PelkTrue", pelkTime);
 	}
 }

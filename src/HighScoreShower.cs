@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
 
-public class HighScoreShower : HighScoreScript {
+public class HighScoreShower : MonoBehaviour {
 
 	public Text[] highScoreTexts;
 

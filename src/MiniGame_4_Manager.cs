@@ -206,7 +206,8 @@ public class MiniGame_4_Manager : MonoBehaviour {
 
 		for (int i = 0; i < 4; i++) {//4 Defa Calısacak
 			tahtaNeedButtons [i].SetActive (false);
-			toolNeedButtons [i].SetActive (false);
+			if (i < toolNeedButtons.Length)
+				toolNeedButtons [i].SetActive (false);
 		}
 
 		StartCoroutine (NeedNewObject ());

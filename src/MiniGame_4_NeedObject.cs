@@ -43,7 +43,7 @@ public class MiniGame_4_NeedObject : MonoBehaviour {
 
 				for (int i = 0; i < tahtaSprites.Length; i++) {
 
-					spawnedObjectRandom = Random.Range (0, tahtaSprites.Length);
+					spawnedObjectRandom = (spawnedObjectRandom + 1) % tahtaSprites.Length;
 
 					if (PlayerPrefs.GetInt ("FilledTahtaNeed_" + "" + spawnedObjectRandom) == 0) {
 						PlayerPrefs.SetInt ("FilledTahtaNeed_" + "" + spawnedObjectRandom, 1);
@@ -76,7 +76,7 @@ public class MiniGame_4_NeedObject : MonoBehaviour {
 
 				for (int i = 0; i < tahtaSprites.Length; i++) {
 
-					spawnedObjectRandom = Random.Range (0, tahtaSprites.Length);
+					spawnedObjectRandom = (spawnedObjectRandom + 1) % tahtaSprites.Length;
 
 					if (PlayerPrefs.GetInt ("FilledToolNeed_" + "" + spawnedObjectRandom) == 0) {
 						PlayerPrefs.SetInt ("FilledToolNeed_" + "" + spawnedObjectRandom, 1);

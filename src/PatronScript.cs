@@ -204,18 +204,17 @@ public class PatronScript : MonoBehaviour
                                 patronSoundManager.Play();
                                 print("I Played " + (dialogNum - 1));
                                 Invoke("ActiveCanDialog", patronFriendDialogs[dialogNum - 1].length);
+                                CancelInvoke("RandomizeNewAnims");
                                 Invoke("RandomizeNewAnims", Random.Range(2F, 6F));
                                 break;
                             }
                             else
                             {
                                 print("First 5");
-                                int p = 0;
-                                while (dialogNum != dialogWithFriendNumbers[p])
+                                while (System.Array.IndexOf(dialogWithFriendNumbers, dialogNum) != -1)
                                 {
                                     dialogNum = UnityEngine.Random.Range(1, patronFriendDialogs.Length + 1);
-                                    p++;
-                                    if (dialogNum != dialogWithFriendNumbers[p])
+                                    if (System.Array.IndexOf(dialogWithFriendNumbers, dialogNum) == -1)
                                     {
                                         dialogWithFriendNumbers[i] = dialogNum;
 
@@ -229,6 +228,7 @@ public class PatronScript : MonoBehaviour
                                         patronSoundManager.clip = patronFriendDialogs[dialogNum - 1];
                                         patronSoundManager.Play();
                                         Invoke("ActiveCanDialog", patronFriendDialogs[dialogNum - 1].length);
+                                        CancelInvoke("RandomizeNewAnims");
                                         Invoke("RandomizeNewAnims", Random.Range(2F, 6F));
                                         break;
                                     }
@@ -254,6 +254,7 @@ public class PatronScript : MonoBehaviour
                             patronSoundManager.clip = patronFriendDialogs[dialogNum - 1];
                             patronSoundManager.Play();
                             Invoke("ActiveCanDialog", patronFriendDialogs[dialogNum - 1].length);
+                            CancelInvoke("RandomizeNewAnims");
                             Invoke("RandomizeNewAnims", Random.Range(2F, 6F));
                         }
                     }
@@ -352,12 +353,10 @@ public class PatronScript : MonoBehaviour
                     }
                     else
                     {
-                        int l = 0;
-                        while (tfDialog != dialogOnTurnedNumbers[l])
+                        while (System.Array.IndexOf(dialogOnTurnedNumbers, tfDialog) != -1)
                         {
                             tfDialog = UnityEngine.Random.Range(1, patronDialogsOnTurned.Length + 1);
-                            l++;
-                            if (tfDialog != dialogOnTurnedNumbers[l])
+                            if (System.Array.IndexOf(dialogOnTurnedNumbers, tfDialog) == -1)
                             {
                                 dialogOnTurnedNumbers[i] = tfDialog;
 
@@ -547,6 +546,7 @@ public class PatronScript : MonoBehaviour
             DeactiveDialogFromGM();
         }
         CancelInvoke("DeactiveDialog");
+        CancelInvoke("TurnedForPlayer");
         isConsfuison = true;
         
         myAnimator.SetBool("Confusion", true);

@@ -256,6 +256,46 @@ public class LevelTests : GameTest
     }
 
     [Fact]
+    public void EyesStoppingAConfusionTheyNeverHadKeepOneBlinkAtATime()
+    {
+        Load();
+        Do("press EyeScript.StopConfusing");
+        float closed = -1, opened = 0;
+        for (int i = 0; i < 300; i++)
+        {
+            Do("run 0.1");
+            bool pelking = Anim("PatronEyes").GetBool("pelking");
+            if (pelking && closed <= opened)
+            {
+                Assert.True(Time.timeSinceLevelLoad - opened > 1.9f, "a second blink chain");
+                closed = Time.timeSinceLevelLoad;
+            }
+            else if (!pelking && closed > opened) opened = Time.timeSinceLevelLoad;
+        }
+    }
+
+    [Fact]
+    public void TheBossPlaysADialogNotYetPlayedBeforeAnyRepeats()
+    {
+        Load();
+        PatronScript boss = Find<PatronScript>();
+        for (int round = 0; round < 4; round++)
+        {
+            boss.dialogWithFriendNumbers = new[] { 1, 2, 3, 0 };
+            boss.dialogOnTurnedNumbers = new[] { 1, 2, 3, 0 };
+            int[] withFriend = null, onTurned = null;
+            Play(60, () =>
+            {
+                if (withFriend == null && boss.dialogWithFriendNumbers[3] != 0) withFriend = (int[])boss.dialogWithFriendNumbers.Clone();
+                if (onTurned == null && boss.dialogOnTurnedNumbers[3] != 0) onTurned = (int[])boss.dialogOnTurnedNumbers.Clone();
+                return withFriend != null && onTurned != null;
+            });
+            Assert.Equal(new[] { 1, 2, 3, 4 }, withFriend);
+            Assert.Equal(new[] { 1, 2, 3, 4 }, onTurned);
+        }
+    }
+
+    [Fact]
     public void BestScoreAndItsBadgeOnlyWhenBeaten()
     {
         Load();

@@ -145,6 +145,25 @@ public class MiniGame34Tests : GameTest
     }
 
     [Fact]
+    public void FurnitureSlotTakesTheLastFreePartWhateverItsRandomPicks()
+    {
+        Load("4_MiniGame", "MG4_Tutorial", 1);
+        foreach (string kind in new[] { "Tahta", "Tool" })
+            for (int trial = 0; trial < 20; trial++)
+            {
+                for (int i = 0; i < 5; i++) PlayerPrefs.SetInt("Filled" + kind + "Need_" + i, 1);
+                PlayerPrefs.DeleteKey("Filled" + kind + "Need_5");
+                PlayerPrefs.DeleteKey(kind + "_Column_1_Is");
+                MiniGame_4_NeedObject need = Obj(kind == "Tahta" ? "PlankNeed1" : "ToolNeed1").GetComponent<MiniGame_4_NeedObject>();
+                need.insideTahtaObject.sprite = null;
+                if (kind == "Tahta") need.SetFromNew(1);
+                else need.SetToolFromNew(1);
+                Assert.Equal(5, PlayerPrefs.GetInt(kind + "_Column_1_Is"));
+                Assert.Equal(need.tahtaSprites[5], need.insideTahtaObject.sprite);
+            }
+    }
+
+    [Fact]
     public void FurnitureWrongPartCostsHalfAHeartUntilDeath()
     {
         Load("4_MiniGame", "MG4_Tutorial", 1);

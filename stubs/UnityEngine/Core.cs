@@ -164,6 +164,8 @@ namespace UnityEngine
 
         public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
 
+        public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
+
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 
         public Coroutine StartCoroutine(string methodName)

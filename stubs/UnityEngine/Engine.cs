@@ -359,6 +359,11 @@ namespace UnityEngine
             invokes.RemoveAll(i => i.target == (object)target && i.method == method);
         }
 
+        internal static bool IsInvoking(MonoBehaviour target, string method)
+        {
+            return invokes.Exists(i => i.target == (object)target && i.method == method);
+        }
+
         static void RunInvokes()
         {
             while (true)

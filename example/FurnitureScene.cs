@@ -36,7 +36,7 @@ static class FurnitureScene
         for (int i = 0; i < 4; i++)
         {
             mg4m.tahtaNeedButtons[i] = Need("PlankNeed" + (i + 1), plankSprites, -4.5f, 3 - 1.5f * i, mg4m);
-            if (i < 3) mg4m.toolNeedButtons[i] = Need("ToolNeed" + (i + 1), toolSprites, 4.5f, 3 - 1.5f * i, mg4m);
+            if (i < mg4m.toolNeedButtons.Length) mg4m.toolNeedButtons[i] = Need("ToolNeed" + (i + 1), toolSprites, 4.5f, 3 - 1.5f * i, mg4m);
         }
 
         MiniGame_4_HeartManager hearts = Make.Add<MiniGame_4_HeartManager>("Hearts", canvas);

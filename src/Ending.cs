@@ -105,7 +105,7 @@ public class Ending : MonoBehaviour {
             case State.Done:
                 if(FindObjectOfType<UIGeneralScript>())
                 {
-                    UIGeneralScript uigs = FindObjectOfType<UIGeneralScript>().GetComponent<UIGeneralScript>();
+                    UIGeneralScript uigs = FindObjectOfType<UIGeneralScript>();
                     for (int i = 0; i < uigs.realyButtons.Length; i++)
                     {
                         uigs.realyButtons[i].SetActive(true);
@@ -114,7 +114,7 @@ public class Ending : MonoBehaviour {
                 }
                 else if(FindObjectOfType<GMScript>())
                 {
-                    GMScript gms = FindObjectOfType<GMScript>().GetComponent<GMScript>();
+                    GMScript gms = FindObjectOfType<GMScript>();
                     for (int i = 0; i < gms.realyButtons.Length; i++)
                     {
                         gms.realyButtons[i].SetActive(true);

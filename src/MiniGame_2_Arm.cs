@@ -11,7 +11,7 @@ public class MiniGame_2_Arm : MonoBehaviour {
     MiniGame_2_Manager mg2m;
 
 	void Start () {
-        mg2m = FindObjectOfType<MiniGame_2_Manager>().GetComponent<MiniGame_2_Manager>();
+        mg2m = FindObjectOfType<MiniGame_2_Manager>();
     }
 	
 	void Update () {

@@ -336,8 +336,8 @@ public class UIGeneralScript : MonoBehaviour {
 			// readyBreads is indexed up to breads.Length, so it must be at least as long as
 			// breads.
 			for(int i = 0; i < mg3m.breads.Length; i++) {
-				mg3m.breads [i].gameObject.GetComponent<MiniGame_3_Bread> ().thisBreadSider.value = 100;
-				mg3m.readyBreads[i].gameObject.GetComponent<MiniGame_3_ReadyBread> ().thisBreadSider.value = 100;
+				mg3m.breads [i].thisBreadSider.value = 100;
+				mg3m.readyBreads[i].thisBreadSider.value = 100;
 			}
 			mg3m.died = false;
 			mg3m.Invoke ("SetNewBreads", UnityEngine.Random.Range (3f, 5f));

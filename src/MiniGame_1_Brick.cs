@@ -82,7 +82,7 @@ public class MiniGame_1_Brick : MonoBehaviour {
         {
             // Grows by 0.2 per second and raises the sweep speed. For example, 10 s in, time is
             // about 2, the speed is 102, and PingPong(10 * 102, 100) folds 1020 to 80.
-            time += (4) * Time.deltaTime / 20;
+            time += 4 * Time.deltaTime / 20;
             speedOfHadafSlider = 100 + time;
 
             if (died == false)
@@ -126,7 +126,7 @@ public class MiniGame_1_Brick : MonoBehaviour {
             Invoke("Died", 1f);
         }
 
-        time += (4) * Time.deltaTime / 20;
+        time += 4 * Time.deltaTime / 20;
         speedOfHadafSlider = 100 + time;
 
         if (died == false)
@@ -160,12 +160,10 @@ public class MiniGame_1_Brick : MonoBehaviour {
         {
             if(SecPlayerPrefs.SecurePlayerPrefs.GetInt("MG1_Tutorial") == 0)
             {
-                float h = sliderValue;
-
                 // In the tutorial a brick is thrown only when the slider is strictly within 10 of
                 // the target, always with the force of a correct drop. Each such throw advances
                 // the tutorial step.
-                if(h > whereSliderShouldStopReal[curWhereSliderShouldStop] - 10 && h < whereSliderShouldStopReal[curWhereSliderShouldStop] + 10)
+                if(sliderValue > whereSliderShouldStopReal[curWhereSliderShouldStop] - 10 && sliderValue < whereSliderShouldStopReal[curWhereSliderShouldStop] + 10)
                 {
                     dropBrick.Play();
                     insideBrick.SetActive(false);
@@ -211,19 +209,17 @@ public class MiniGame_1_Brick : MonoBehaviour {
             brickClone2.transform.position = handPosition.position;
             brickClone2.transform.rotation = handPosition.rotation;
 
-            float l = sliderValue;
-
             // Bands relative to target T: above T+10 gives 2500, strictly inside T±10 gives 1500
             // with the success sound, between T−30 and T−10 gives 100, and below T−30 gives 0. For
             // example, with T = 60 and the slider at 45, the force is 100. At exactly T+10, T−10
             // or T−30 no band matches, and yForce keeps its previous value.
-            if (l > whereSliderShouldStopReal[curWhereSliderShouldStop] + 10)
+            if (sliderValue > whereSliderShouldStopReal[curWhereSliderShouldStop] + 10)
             {
                 yForce = 2500;
 
                 print(yForce);
             }
-            else if (l > whereSliderShouldStopReal[curWhereSliderShouldStop] - 10 && l < whereSliderShouldStopReal[curWhereSliderShouldStop] + 10)
+            else if (sliderValue > whereSliderShouldStopReal[curWhereSliderShouldStop] - 10 && sliderValue < whereSliderShouldStopReal[curWhereSliderShouldStop] + 10)
             {
                 //CorrectDrop!
                 succesDrop.Play();
@@ -231,13 +227,13 @@ public class MiniGame_1_Brick : MonoBehaviour {
 
                 print(yForce);
             }
-            else if (l < whereSliderShouldStopReal[curWhereSliderShouldStop] - 10 && l > whereSliderShouldStopReal[curWhereSliderShouldStop] - 30)
+            else if (sliderValue < whereSliderShouldStopReal[curWhereSliderShouldStop] - 10 && sliderValue > whereSliderShouldStopReal[curWhereSliderShouldStop] - 30)
             {
                 yForce = 100;
 
                 print(yForce);
             }
-            else if (l < whereSliderShouldStopReal[curWhereSliderShouldStop] - 30)
+            else if (sliderValue < whereSliderShouldStopReal[curWhereSliderShouldStop] - 30)
             {
                 yForce = 0;
 
@@ -271,9 +267,9 @@ public class MiniGame_1_Brick : MonoBehaviour {
         {
             if (whichDialog == "Good")
             {
-                int probability2 = Random.Range(0, 2);
+                int probability = Random.Range(0, 2);
 
-                if (probability2 == 1)
+                if (probability == 1)
                 {
                     int i = Random.Range(0, goodDialogs.Length);
 
@@ -291,9 +287,9 @@ public class MiniGame_1_Brick : MonoBehaviour {
             }
             else if (whichDialog == "Bad")
             {
-                int probability2 = Random.Range(0, 2);
+                int probability = Random.Range(0, 2);
 
-                if (probability2 == 1)
+                if (probability == 1)
                 {
                     int i = Random.Range(0, badDialogs.Length);
 

@@ -319,10 +319,9 @@ public class GMScript : MonoBehaviour {
             record.SetActive(true);
         }
 
-        int c = Mathf.RoundToInt(((scoreInGame + 9173) / 2) + coin);
-        SecurePlayerPrefs.SetInt("PlayerCoin", c);
-        coin = c;
-        coinText.text = (c + coinFeak).ToString();
+        coin = Mathf.RoundToInt(((scoreInGame + 9173) / 2) + coin);
+        SecurePlayerPrefs.SetInt("PlayerCoin", coin);
+        coinText.text = (coin + coinFeak).ToString();
         ok.LetsStart((scoreInGame + 9173), (coin + coinFeak), (SecurePlayerPrefs.GetInt("Level" + currentLevel + "HighScore") + 9173));
         backgroundMusic.volume = bgMusicVolumes[0];
         for (int i = 0; i < falseInPause.Length; i++)

@@ -504,19 +504,15 @@ public class PatronScript : MonoBehaviour
     {
         if (PlayerPrefs.GetInt("PatronIsDialogingWithFriend") == 1)
         {
-            float newA = Random.Range(0, 1F);
-
             a = myAnimator.GetFloat("Blend");
-            b = newA;
+            b = Random.Range(0, 1F);
             changingPose = true;
             Invoke("RandomizeNewAnims", 2);
         }
         else
         {
-            float newA = Random.Range(0, 1F);
-
             a = myAnimator.GetFloat("Blend");
-            b = newA;
+            b = Random.Range(0, 1F);
             changingPose = true;
             Invoke("RandomizeNewAnims", Random.Range(6F, 12F));
         }

@@ -120,9 +120,7 @@ public class PlayerScript : MonoBehaviour
                             scoreObjects[curAnim - 2].GoUp();
                             scoreSE[curAnim - 2].Play();
 
-                            int someMath = (gameManager.scoreInGame + 9173);
-                            string somestring = someMath.ToString("D4");
-                            gameManager.scoreText.text = somestring;
+                            gameManager.scoreText.text = (gameManager.scoreInGame + 9173).ToString("D4");
                             gameManager.khastegiSlider.value += 8;
                         }
                         #endregion

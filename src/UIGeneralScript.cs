@@ -134,8 +134,7 @@ public class UIGeneralScript : MonoBehaviour {
 		}
 		// The halving is integer division before rounding. A score of 7 with scoreFeak 0 adds 3
 		// coins, not 4.
-		int coin = Mathf.RoundToInt (((scoreInGame + scoreFeak) / 2) + SecurePlayerPrefs.GetInt ("PlayerCoin"));
-		SecurePlayerPrefs.SetInt ("PlayerCoin", coin);
+		SecurePlayerPrefs.SetInt ("PlayerCoin", Mathf.RoundToInt (((scoreInGame + scoreFeak) / 2) + SecurePlayerPrefs.GetInt ("PlayerCoin")));
 		coinInGameText.text = (SecurePlayerPrefs.GetInt ("PlayerCoin") + coinFeak).ToString();
 		ok.LetsStart (scoreInGame + scoreFeak, SecurePlayerPrefs.GetInt("PlayerCoin") + coinFeak, SecurePlayerPrefs.GetInt(highscoreInPlayerPrefs) + scoreFeak);
 		for (int i = 0; i < falseInPause.Length; i++) {

@@ -40,8 +40,7 @@ namespace SecPlayerPrefs
                 string serializedData = SecurePlayerPrefs.GetString( key );
  
                 // Deserialize the string back into an object
-                T tempObject = DeserializeObject( serializedData );
-                return tempObject;
+                return DeserializeObject( serializedData );
             }
             else
             {
@@ -62,14 +61,11 @@ namespace SecPlayerPrefs
  
         string SerializeObject( T pObject  )
         {
-            string XmlizedString = null;
             MemoryStream memoryStream = new MemoryStream();
             XmlSerializer xs = new XmlSerializer( typeof(T) );
             XmlTextWriter xmlTextWriter = new XmlTextWriter( memoryStream, Encoding.UTF8 );
             xs.Serialize( xmlTextWriter, pObject );
-            memoryStream = (MemoryStream)xmlTextWriter.BaseStream;
-            XmlizedString = UTF8ByteArrayToString( memoryStream.ToArray() );
-            return XmlizedString;
+            return UTF8ByteArrayToString( memoryStream.ToArray() );
         }
  
         T DeserializeObject(string pXmlizedString)
@@ -88,15 +84,13 @@ namespace SecPlayerPrefs
         static string UTF8ByteArrayToString( byte[] characters )
         {
             UTF8Encoding encoding = new UTF8Encoding();
-            string constructedString = encoding.GetString(characters);
-            return (constructedString);
+            return encoding.GetString(characters);
         }
  
         static byte[] StringToUTF8ByteArray(string pXmlString)
         {
             UTF8Encoding encoding = new UTF8Encoding();
-            byte[] byteArray = encoding.GetBytes( pXmlString );
-            return byteArray;
+            return encoding.GetBytes( pXmlString );
         }
     }
 }
